@@ -52,12 +52,12 @@ namespace SreAPICom
         /// The cast throws InvalidCastException when the object exposes no connection points. The
         /// provider keeps this reference but never releases it.
         /// </summary>
-        public _ISreAPIEvents_EventProvider(object A_1)
+        public _ISreAPIEvents_EventProvider(object component)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer) A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer) component;
         }
 
-        public void add_API(_ISreAPIEvents_APIEventHandler A_1)
+        public void add_API(_ISreAPIEvents_APIEventHandler handler)
         {
             // Add and remove both lock this instance, so subscription changes never interleave
             // with the lazy Init or the final release.
@@ -78,7 +78,7 @@ namespace SreAPICom
                 helper.m_dwCookie = cookie;
                 // The delegate is set only after Advise returns. An event fired in between reaches
                 // a sink with no delegate, and API ignores it.
-                helper.m_APIDelegate = A_1;
+                helper.m_APIDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -108,7 +108,7 @@ namespace SreAPICom
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void remove_API(_ISreAPIEvents_APIEventHandler A_1)
+        public void remove_API(_ISreAPIEvents_APIEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -125,7 +125,7 @@ namespace SreAPICom
                         _ISreAPIEvents_SinkHelper helper = (_ISreAPIEvents_SinkHelper) this.m_aEventSinkHelpers[i];
                         // Delegates are compared by Equals, and only the first match is removed. A
                         // handler added twice must be removed twice.
-                        if ((helper.m_APIDelegate != null) && helper.m_APIDelegate.Equals(A_1))
+                        if ((helper.m_APIDelegate != null) && helper.m_APIDelegate.Equals(handler))
                         {
                             // Removing inside the loop is safe only because the loop breaks right
                             // after, before indexes shift.
