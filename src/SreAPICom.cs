@@ -71,11 +71,9 @@ namespace SreAPICom
                     this.Init();
                 }
                 _ISreAPIEvents_SinkHelper helper = new _ISreAPIEvents_SinkHelper();
-                int cookie = 0;
                 // If Advise throws, the helper is never added to the list, so nothing is left to
                 // unadvise.
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 // The delegate is set only after Advise returns. An event fired in between reaches
                 // a sink with no delegate, and API ignores it.
                 helper.m_APIDelegate = handler;
@@ -95,7 +93,6 @@ namespace SreAPICom
 
         private void Init()
         {
-            IConnectionPoint ppCP = null;
             // Identifies the outgoing event interface whose connection point is requested from the
             // container.
             Guid guid = new Guid(new byte[] { 
@@ -103,8 +100,7 @@ namespace SreAPICom
              });
             // A failing HRESULT here surfaces as an exception, leaving m_ConnectionPoint and the
             // list null, so a later add retries Init.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
