@@ -95,9 +95,7 @@ namespace SreAPICom
         {
             // Identifies the outgoing event interface whose connection point is requested from the
             // container.
-            Guid guid = new Guid(new byte[] { 
-                0x3b, 0xe9, 0x53, 0x45, 0xc5, 180, 0xdd, 0x47, 0x99, 0x43, 0x54, 0xa8, 0x91, 0xc1, 0x67, 0x3f
-             });
+            Guid guid = typeof(_ISreAPIEvents).GUID;
             // A failing HRESULT here surfaces as an exception, leaving m_ConnectionPoint and the
             // list null, so a later add retries Init.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out this.m_ConnectionPoint);
@@ -152,7 +150,7 @@ namespace SreAPICom
     /// Coclass wrapper: new creates the COM class registered under this Guid. Calls go through the
     /// implemented interfaces, whose DispIds must match the component's type library.
     /// </summary>
-    [ComImport, Guid("23CD35FF-6438-41CD-BA2E-BB803003E9EA"), TypeLibType(2), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, Guid("23CD35FF-6438-41CD-BA2E-BB803003E9EA"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class DriverInfoClass : IDriverInfo, DriverInfo
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -161,7 +159,7 @@ namespace SreAPICom
         public virtual extern void Get([In, MarshalAs(UnmanagedType.IDispatch)] object pIData);
     }
 
-    [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(2), Guid("E58CD894-8650-409A-A974-C173C15414E4")]
+    [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("E58CD894-8650-409A-A974-C173C15414E4")]
     public class DriverInfoListClass : IDriverInfoList, DriverInfoList
     {
         /// <summary>
@@ -182,14 +180,14 @@ namespace SreAPICom
         public virtual extern void Populate([In, MarshalAs(UnmanagedType.IDispatch)] object pIData);
     }
 
-    [ComImport, Guid("5DCB1292-FCD9-48F5-9C2E-DCA20206311B"), TypeLibType(2), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, Guid("5DCB1292-FCD9-48F5-9C2E-DCA20206311B"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class ErrInfoClass : IErrInfo, ErrInfo
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Populate([In, MarshalAs(UnmanagedType.IDispatch)] object pIData);
     }
 
-    [Guid("4037FE7C-98D4-4B7F-8135-21B445F595ED"), TypeLibType(2), ClassInterface(ClassInterfaceType.None), ComImport]
+    [Guid("4037FE7C-98D4-4B7F-8135-21B445F595ED"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComImport]
     public class HardwareInfoClass : IHardwareInfo, HardwareInfo
     {
         [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
